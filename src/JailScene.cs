@@ -10,6 +10,8 @@ public class JailScene : MonoBehaviour {
     [SerializeField] private GameObject[] m_SkeletonObjects;
     private Vector3 m_DefaultCameraPosition;
 
+    private void Awake() { Instance = this; }
+
     /// <summary> 激活骨骼 </summary>(骨架动画，有次序，随机)
     private void OnEnable() {
         foreach (var item in m_SkeletonObjects) {

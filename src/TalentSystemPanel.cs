@@ -20,6 +20,15 @@ public class TalentSystemPanel : BasePanel
     {
         base.OnStart();
         InitTalentSystemPanel();
+        //技能引导：第一次打开技能面板时
+        if (PlayerPrefs.GetInt("SkillGuide", 0) == 0)
+        {
+            PlayerPrefs.SetInt("SkillGuide", 1);
+            NewGuideTipsPanel guide = UIManager.ins.GetPanel<NewGuideTipsPanel>();
+            guide.isGuidSkill = true;
+            guide.nowIndex = 0;
+            guide.OnEnter();
+        }
     }
 
     void Start()
@@ -37,7 +46,7 @@ public class TalentSystemPanel : BasePanel
             if (System.DateTime.Now.Day != PlayerPrefs.GetInt("showRateDay", -1))
             {
                 PlayerPrefs.SetInt("showRateDay", System.DateTime.Now.Day);
-                UIManager.ins.GetPanel<RatePanel>().OnEnter();
+                UIManager.ins.GetPanel<CommitPanel>().OnEnter();
             }
         }
 

@@ -1,0 +1,1 @@
+public enum StorySceneType { WC, Love, GreenDrink, RedDrink }

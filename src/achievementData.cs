@@ -1,0 +1,7 @@
+public class achievementData
+{
+    public int ID;
+    public string achievementName;
+    public string achievementLogic;
+    public string isShow;
+}
