@@ -24,12 +24,16 @@ public class GameoverManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Buttons are wired before the dialog appears.
+    /// Buttons are wired once, when the dialog first appears.
     /// </summary>
+    private void Awake()
+    {
+        Init();
+    }
+
     public void ExitEnter()
     {
 
-        Init();
         transform.gameObject.SetActive(true);
 
     }

@@ -218,7 +218,7 @@ public class JobsTests : GameTest
         Assert.Null(GameObject.Find("ExitDialog"));
         string s = Run("click ExitBtn", "click FreeButton");
         Assert.Contains("SaveSuccess/Text: 存档成功", s);
-        Assert.Contains("Event archive", s);
+        Assert.Single(Regex.Matches(s, "Event archive"));
         Assert.NotEqual("", PlayerPrefs.GetString("GameData"));
         Assert.False(EngineHost.QuitRequested);
         Run("click sureBtn");
