@@ -17,10 +17,9 @@ public class JailScene : MonoBehaviour {
         foreach (var item in m_SkeletonObjects) {
             item.SetActive(false);
         }
-        // The loop bound rolls again on each pass, and the index range leaves out the last
-        // skeleton, so the last entry is never turned on here.
+        // The loop bound rolls again on each pass; any skeleton may be turned on.
         for (int i = 0; i < Random.Range(1, 4); i++) { //随机截取一个骨骼片段
-            m_SkeletonObjects[Random.Range(0, m_SkeletonObjects.Length - 1)].SetActive(true);
+            m_SkeletonObjects[Random.Range(0, m_SkeletonObjects.Length)].SetActive(true);
         }
     }
 

@@ -77,8 +77,8 @@ public class LandExchangePanel : BasePanel
     {
         if (OnSell)
         {
-            // Proceeds are price * amount, rounded to a whole number with F0.
-            decimal customValue = ExchangeNumber * (decimal)GameManager.playerData.landPrices[ID];
+            // Proceeds are price * amount with talent 1014's percent added, rounded to a whole number with F0.
+            decimal customValue = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f));
             GameManager.playerData.cashMoney += decimal.Parse(customValue.ToString("F0"));
             GameManager.playerData.ownLands[ID].hold -= ExchangeNumber;
             // Selling everything clears all holdings, which is consistent with the one-holding
@@ -115,7 +115,7 @@ public class LandExchangePanel : BasePanel
         // The slider's 0..1 value scales the maximum and truncates: 105 * 0.5 gives 52.
         ExchangeNumber = (int)(CanExchangeNumber * value);
         buyNumber.text = ExchangeNumber.ToString();
-        float rate = float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f;
+        float rate = OnSell ? float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f : 0;
         decimal tempNumber = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1+rate));
         // Profit subtracts the average unit cost times the amount. When the maximum is zero the
         // cost part is skipped, avoiding division by zero.

@@ -114,9 +114,9 @@ public class MainGamePanel : BasePanel
     {
         bool isShow = false;//是否显示
 
-        // Checks skills 1001..1013. A leaf counts only if the skill with the ID just before it has
+        // Checks skills 1001..1014. A leaf counts only if the skill with the ID just before it has
         // level above 0. Stops at the first skill the player can afford that is below maxLevel-1.
-        for (int i = 1; i < 14; i++)
+        for (int i = 1; i < 15; i++)
         {
             //根据技能位置计算出ID
             int tableID = 1000 + i;

@@ -100,9 +100,10 @@ public class RulesTests : GameTest
         Assert.InRange((double)(P.cashMoney - cash), price * 10 - 1, price * 10 + 1);
         Assert.Equal(10, P.ownItems[1008].itemNum);
         cash = P.cashMoney;
+        GameManager.talentData.talent[1014].Level = 1;
         Run("click SellLandBtn", "click ExchangeBtn");
         Assert.Empty(P.ownLands);
-        Assert.Equal(cash + Math.Round(100 * (decimal)P.landPrices[2001]), P.cashMoney);
+        Assert.InRange((double)(P.cashMoney - cash), 105 * P.landPrices[2001] - 1, 105 * P.landPrices[2001] + 1);
     }
 
     static BaseEvent Event(int probability) => new BaseEvent
@@ -222,6 +223,11 @@ public class RulesTests : GameTest
         data.talent[1001].Level = 3;
         Assert.Contains("Tip: 已经满级", Run("click TalentItem"));
         Assert.False(Panel<TalentTipsPanel>().okObj.activeSelf);
+        foreach (var t in data.talent.Values) t.Level = 3;
+        data.talent[1014].Level = 0;
+        data.talentPoint = 400;
+        Panel<MainGamePanel>().SkillRedPointSet();
+        Assert.True(Panel<MainGamePanel>().skillRedPoint.activeSelf);
     }
 
     [Fact]
