@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,8 +28,8 @@ public class LevelSceneManager : MonoBehaviour {
     }
 
     public void StartStoryScene(StorySceneType _Type) {
-        m_StoryText.text = m_EndingNames[(int)_Type] + "\n" + string.Join("\n", RecordManager.Instance.recordString.Values)
-            + "\n" + string.Join("\n", RecordManager.Instance.kingEvent);
+        m_StoryText.text = string.Join("\n", new[] { m_EndingNames[(int)_Type] }
+            .Concat(RecordManager.Instance.recordString.Values).Concat(RecordManager.Instance.kingEvent));
         m_StoryObject.SetActive(true);
     }
 
