@@ -311,7 +311,7 @@ public class NPCKillerController : MonoBehaviour {
         // Woman and Clown are always jailed. Other roles freeze when the hand angle is above 100;
         // otherwise a roll in 0 to 10 at or above m_SafeDiscoverLimit lets them freeze, so with
         // the default 6 they escape four times in ten.
-        if (m_IsJailed) return;
+        if (m_IsJailed || m_IsAttacked) return;
 
         //色诱&丑角没有其他动作
         switch (m_PlayerController)
@@ -350,7 +350,7 @@ public class NPCKillerController : MonoBehaviour {
 
     /// <summary> 国王发现囚禁结束 </summary>
     public void OnKingDiscoverFunctionOver() {
-        if (m_IsJailed) {
+        if (m_IsJailed || m_IsAttacked) {
             return;
         }
         m_Animator.Play("Walk");

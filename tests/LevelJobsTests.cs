@@ -11,6 +11,7 @@ public class LevelJobsTests : GameTest
         // The first level's king looks back at once.
         string s = Run("click SecretPassageBtn", "click AdOK", "wait 0");
         Assert.Contains("LevelUI/Guide/Text", s);
+        Assert.Contains("LevelUI/SkillBtn/RedPoint/Text: ●", s);
         Assert.Contains("，国王回头了！", s);
         Assert.Contains("JailScene/JailYellowKiller/Text: 黄衣刺客被关进了大牢", Run("press AttackBtn", "release AttackBtn"));
         Run("wait 6");
@@ -39,8 +40,11 @@ public class LevelJobsTests : GameTest
         Assert.Contains("JailScene/JailWoman/Text: 美女刺客被关进了大牢", s);
         Assert.Contains("Event achievement 1012", s);
         Run("wait 5");
+        // He strikes 4 s after he comes; a look-back just after the strike leaves him to it.
         Assassin(PlayerController.YellowKiller);
-        Assert.Contains("Status: 刺杀 0/100", Run("wait 6"));
+        s = Run("wait 3.3", "click LookBackBtn", "wait 5");
+        Assert.Contains("Status: 刺杀 0/100", s);
+        Assert.DoesNotContain("JailYellowKiller", s);
         Assert.Equal(OperationMode.Attack, Lm.g_CurrentOperationMode);
     }
 

@@ -67,14 +67,16 @@ public class LevelRulesTests : GameTest
     }
 
     [Fact]
-    public void AnAssassinsStrike_WomanAndTheStewardsEndTheReign()
+    public void AnAssassinsStrike_EndsTheReign_ALookBackAfterTheStrikeLeavesIt()
     {
-        foreach (var (kind, ending) in new[] { (PlayerController.Woman, "归隐田园"), (PlayerController.GreenDrinkSteward, "不灭王朝"), (PlayerController.RedDrinkSteward, "毒酒") })
+        foreach (var (kind, ending) in new[] { (PlayerController.Woman, "归隐田园"), (PlayerController.Clown, "小丑篡位"), (PlayerController.GreenDrinkSteward, "不灭王朝"), (PlayerController.RedDrinkSteward, "毒酒") })
         {
             Start(false);
             Reign();
             Assassin(kind);
-            Assert.Contains("Story/Text: 结局：" + ending, Run("wait 9"));
+            string s = Run("wait 3.3", "click LookBackBtn", "wait 6");
+            Assert.Contains("Story/Text: 结局：" + ending, s);
+            Assert.DoesNotContain("被关进了大牢", s);
         }
     }
 }
