@@ -221,7 +221,7 @@ public static partial class Scene
         ev.YesCost = Label(ev.EventRoot, "YesCost");
         ev.noBtn = R(Btn(ev.EventRoot, "EventNo", ev, "NoBtnClick"));
         ev.NoBtn = Label(ev.noBtn, "Text");
-        ev.NoCost = Label(ev.EventRoot, "NoCost");
+        ev.NoCost = Label(ev.noBtn, "NoCost");
         ev.ResultRoot = Go(R(ev), "Result", false);
         ev.ResultText = Label(ev.ResultRoot, "Text");
         Btn(ev.ResultRoot, "EventOK", ev, "CloseBtnClick", "确定");

@@ -53,6 +53,7 @@ public class LevelManager : MonoBehaviour {
         if (guide) {
             king.GetComponent<NPCKingController>().OnInGuide();
         }
+        UIManager.ins.GetPanel<MainGamePanel>().SkillRedPointSet();
     }
 
     private void Update() {

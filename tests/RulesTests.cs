@@ -135,7 +135,7 @@ public class RulesTests : GameTest
         e.Y2Action = null;
         ev.SetOtherEventInfo(e);
         ev.OnEnter();
-        Assert.False(ev.noBtn.activeSelf);
+        Assert.False(ev.noBtn.activeSelf || ev.NoCost.isActiveAndEnabled);
         Run("click EventYes");
         Assert.False(Shown<EventPanel>());
         Assert.Equal(9_700, P.cashMoney);
