@@ -14,7 +14,7 @@ public class Host
     {
         EngineHost.Reset();
         EngineHost.SetFolders(saveDir, Path.Combine(AppContext.BaseDirectory, "Resources"));
-        Scene.Build();
+        EngineHost.BuildScene(Scene.Build);
         EngineHost.RunFrames(30, 1f / 30);
         Console.Write(Texts(false));
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class GameManager : MonoBehaviour
 {
@@ -49,8 +50,6 @@ public class GameManager : MonoBehaviour
     public void GameOver()
     {
         MainGamePanel.DeleteData();
-        RecordManager.Instance.kingEvent.Clear();
-        AssassinateRoot.SetActive(false);
-        UIManager.ins.GetPanel<MainGamePanel>().OnEnter();
+        SceneManager.LoadScene(0);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop: the one non-engine class, which a host program uses to run frames and feed input.
+// Stand-in for the engine's player loop: the one non-engine class, which a host program uses to build the scene, run frames and feed input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,8 @@ namespace UnityEngine
         internal static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_Pressed = new HashSet<KeyCode>();
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         static int s_Frame;
+        static Action s_BuildScene;
+        internal static bool s_LoadScene;
 
         public static IEnumerable<GameObject> Roots => s_Roots.Select(t => t.gameObject).ToArray();
         public static bool QuitRequested;
@@ -54,8 +56,12 @@ namespace UnityEngine
                 foreach (var d in s_Destroy.ToArray())
                     if (d.at <= Time.time && s_Destroy.Remove(d)) Kill(d.o);
                 s_Keys.Clear();
+                if (s_LoadScene) { s_LoadScene = false; Unload(); s_BuildScene(); }
             }
         }
+
+        // Builds the scene now, and again each time a script loads it.
+        public static void BuildScene(Action build) => (s_BuildScene = build)();
 
         public static void PressKey(KeyCode key) => s_Pressed.Add(key);
         public static void Click(GameObject go) => Fire<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData()));
@@ -70,15 +76,21 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            Unload();
+            s_Pressed.Clear();
+            s_LoadScene = false;
+            Time.timeScale = 1;
+            QuitRequested = false;
+        }
+
+        static void Unload()
+        {
             foreach (var t in s_Roots) Mark(t.gameObject);
             s_Roots.Clear();
             s_Timers.Clear();
             s_Routines.Clear();
             s_Destroy.Clear();
-            s_Pressed.Clear();
             DG.Tweening.DOTween.s_Tweens.Clear();
-            Time.timeScale = 1;
-            QuitRequested = false;
         }
 
         static void Mark(GameObject g)

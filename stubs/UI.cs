@@ -62,6 +62,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-    // Nothing here is called; the class keeps the namespace that GameoverManager imports.
-    public static class SceneManager { }
+    public static class SceneManager
+    {
+        // The one scene is loaded again at the end of the frame, through the builder the host handed EngineHost.
+        public static void LoadScene(int sceneBuildIndex) => EngineHost.s_LoadScene = true;
+    }
 }

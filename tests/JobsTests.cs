@@ -200,13 +200,23 @@ public class JobsTests : GameTest
         Run("key Space", "click NextYearBtn", "click SaveBtn");
         Assert.Contains("\"currentAge\":19", PlayerPrefs.GetString("GameData"));
         Assert.Equal(2, PlayerPrefs.GetInt("maxGoldCode"));
+        // The age-30 reward left unclicked; the game over starts afresh in the same run.
+        P.currentAge = 29;
+        Run("click NextYearBtn");
         P.currentAge = 70;
-        Assert.Contains("Age: 18/70", Run("click NextYearBtn", "click AdNo"));
+        string s = Run("click NextYearBtn", "click AdNo");
+        Assert.Contains("Age: 18/70", s);
+        Assert.False(Panel<MainGamePanel>().landRedPoint.activeSelf || GameManager.Instance.achieveShow.gameObject.activeSelf);
         Assert.Equal("", PlayerPrefs.GetString("GameData"));
         Assert.False(PlayerPrefs.HasKey("maxGoldCode"));
-        Start();
-        Assert.Equal(18, P.currentAge);
         Assert.Empty(RecordManager.Instance.recordString);
+        P.currentAge = 29;
+        s = Run("click NextYearBtn");
+        Assert.Contains("LandTab/RedPoint/Text: ●", s);
+        Assert.Contains("恭喜解锁领地奖励启动资金10000", s);
+        decimal cash = P.cashMoney;
+        Run("click NormalBtn");
+        Assert.Equal(cash + 10_000, P.cashMoney);
     }
 
     [Fact]
