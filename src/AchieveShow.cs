@@ -18,7 +18,9 @@ public class AchieveShow : MonoBehaviour
     {
         normalBtn = transform.Find("TipImage/NormalBtn").GetComponent<Button>();
         unNormalBtn=transform.Find("TipImage/UnnormalBtn").GetComponent<Button>();
+        normalBtn.onClick.RemoveListener(NormalAddLisen);
         normalBtn.onClick.AddListener(NormalAddLisen);
+        unNormalBtn.onClick.RemoveListener(UnNormalAddLisen);
         unNormalBtn.onClick.AddListener(UnNormalAddLisen);
         achieveShowObj = transform.Find("TipImage").gameObject;
         StartVct = achieveShowObj.transform.localPosition;

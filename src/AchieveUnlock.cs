@@ -14,6 +14,7 @@ public class AchieveUnlocK : MonoBehaviour
     private void Init()
     {
         bgBtn = transform.GetComponent<Button>();
+        bgBtn.onClick.RemoveListener(AddLisen);
         bgBtn.onClick.AddListener(AddLisen);
         headImage = transform.Find("PopBg/ItemImage").GetComponent<Image>();
         headNameImage = transform.Find("PopBg/ItemNameImage").GetComponent<Image>();

@@ -53,9 +53,10 @@ public class BasePanel :MonoBehaviour
         CG = gameObject.GetComponent<CanvasGroup>();
         gameObject.SetActive(true);
         panelRoot.localScale = Vector3.zero;
-        // Kills a close fade still running, so it cannot fade the panel out again after it
-        // reopens.
+        // Kills a close fade and scale still running, so they cannot fade, shrink or hide the panel
+        // again after it reopens.
         CG.DOKill();
+        panelRoot.DOKill();
         CG.alpha = 1;
         CG.DOFade(1, 0.2f).SetUpdate(true).SetEase(Ease.Linear);
         // SetUpdate(true) keeps the animation running when the game time scale is 0.
@@ -75,6 +76,7 @@ public class BasePanel :MonoBehaviour
         }
         Closing = true;
         CG.DOKill();
+        panelRoot.DOKill();
         CG.DOFade(0,0.2f).SetUpdate(true).SetEase(Ease.InBack);
         panelRoot.DOScale(Vector3.zero, 0.2f).SetUpdate(true).SetEase(Ease.InBack).OnComplete(() =>
         {

@@ -96,6 +96,8 @@ public class BuyTipPanel : BasePanel
         if (currentCount > 0)
         {
             GameManager.playerData.Buy(id, price, currentCount);
+            if (id == 1008)
+                UIManager.ins.daSuanNum += currentCount;
         }
         else
         {
@@ -105,8 +107,6 @@ public class BuyTipPanel : BasePanel
             }
             else
             {
-                if (id == 1008)
-                    UIManager.ins.daSuanNum += currentCount;
                 AdManager.Event("show_moneyAdd");
                 UIManager.ins.GetPanel<ADPanel>().SetInfo(ADPanel.RewardType.GetCoin);
                 UIManager.ins.GetPanel<ADPanel>().OnEnter();

@@ -41,11 +41,13 @@ public class LandItem : MonoBehaviour
             if (GameManager.playerData.currentAge >= age + waitAge)
             {
                 BuyAndSellObj.SetActive(true);
+                ColdLandObj.SetActive(false);
 
             }
             else
             {
                 ColdLandObj.SetActive(true);
+                BuyAndSellObj.SetActive(false);
                 coldTxt.text = "领地赴任时间\n" + (age + waitAge - GameManager.playerData.currentAge) + "年";
             }
 
@@ -55,6 +57,7 @@ public class LandItem : MonoBehaviour
             CreateLandObj.SetActive(true);
             BuyAndSellObj.SetActive(false);
             LockedLandObj.SetActive(false);
+            ColdLandObj.SetActive(false);
         }
         else
         {
@@ -62,6 +65,7 @@ public class LandItem : MonoBehaviour
             LockedLandObj.SetActive(true);
             CreateLandObj.SetActive(false);
             BuyAndSellObj.SetActive(false);
+            ColdLandObj.SetActive(false);
 
         }
 

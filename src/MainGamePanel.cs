@@ -175,7 +175,7 @@ public class MainGamePanel : BasePanel
         saveDataAdsObj.SetActive(AdManager.Instance.HasAds);
         addMoneyAdsObj.SetActive(AdManager.Instance.HasAds);
     }
-   private double lastYearPrice = 0;
+   private Dictionary<int, double> lastYearPrice = new Dictionary<int, double>();
     public void ShowMarketInfo()
     {
         if (textInfos.Count > 0)
@@ -314,7 +314,7 @@ public class MainGamePanel : BasePanel
     {
         GameManager.Instance.YiGameTimer += Time.deltaTime;
 
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             GameManager.playerData.cashMoney += 1000000;
             UpdateMoney();
@@ -385,7 +385,8 @@ public class MainGamePanel : BasePanel
                         }
                     }
                     //计算领地种田金额
-                    double old = lastYearPrice * GameManager.playerData.ownLands[key].hold * (land.taxRate + float.Parse(TalentSystemData.GetValueByID(1012)) * 0.01f);
+                    lastYearPrice.TryGetValue(key, out double price);
+                    double old = price * GameManager.playerData.ownLands[key].hold * (land.taxRate + float.Parse(TalentSystemData.GetValueByID(1012)) * 0.01f);
 
                     GameTip.ShowTip(land.name + "领地生产获得" + string.Format("{0:n0}", old)+ eventstr);
 
@@ -413,9 +414,9 @@ public class MainGamePanel : BasePanel
             {
                 if (key == landKey)
                 {
-                    // lastYearPrice is a single field and holds the price of the last owned land
-                    // in ID order, taken before its change; NextYear uses it for every owned land.
-                    lastYearPrice = GameManager.playerData.landPrices[landKey];
+                    // lastYearPrice holds each owned land's price, taken before its change; NextYear
+                    // uses it for that land's income.
+                    lastYearPrice[landKey] = GameManager.playerData.landPrices[landKey];
                 }
             }
             float changePrice = (float)GameManager.playerData.landPrices[landKey] * (1 + increasePrice);
@@ -429,14 +430,10 @@ public class MainGamePanel : BasePanel
         // The cash animation counts up from 80% of the new value to the full value over 1 second.
         float startValue = (float)GameManager.playerData.cashMoney/10*8;
         float endValue = (float)GameManager.playerData.cashMoney;
-        if (GameManager.playerData.maxMoney < GameManager.playerData.totleMoney)
-        {
-            GameManager.playerData.maxMoney = GameManager.playerData.totleMoney;
-            GameManager.playerData.maxMoneyAge = GameManager.playerData.currentAge;
-        }
 
         if (addMoney)
         {
+            addMoneySequence?.Kill();
             addMoneySequence = DOTween.Sequence();
             addMoneySequence.SetAutoKill(false).
                 Append(DOTween.To((value) =>
@@ -471,6 +468,11 @@ public class MainGamePanel : BasePanel
         // The total is recalculated from the current market prices after the cash text is updated,
         // so the record check sees current values.
         GameManager.playerData.SetTotleMoney(marketItems);
+        if (GameManager.playerData.maxMoney < GameManager.playerData.totleMoney)
+        {
+            GameManager.playerData.maxMoney = GameManager.playerData.totleMoney;
+            GameManager.playerData.maxMoneyAge = GameManager.playerData.currentAge;
+        }
         if (GameManager.playerData.totleMoney < 0)
         {
             currentTotleMoney.color = Color.red;
@@ -485,14 +487,14 @@ public class MainGamePanel : BasePanel
     Sequence ani = null;
     public void UpdateOther(int types = 0)
     {
+        ani?.Kill();
         ani = DOTween.Sequence();
         ani.SetAutoKill(false);
         switch (types)
         {
             // 名声
             case 1:
-                // Convert.ToInt16 throws when 0.8×reputation is above 32767.
-                int startReputation = Convert.ToInt16(GameManager.playerData.reputation*0.8f);
+                int startReputation = Convert.ToInt32(GameManager.playerData.reputation*0.8f);
                 int endReputation = GameManager.playerData.reputation;
                 ani.Append(DOTween.To((value) =>
                 {
@@ -529,6 +531,7 @@ public class MainGamePanel : BasePanel
            // max-20.
            int  startNumber = GameManager.playerData.maxMarketCount-20;
            int  endNumber = GameManager.playerData.maxMarketCount;
+            mScoreSequence?.Kill();
             mScoreSequence = DOTween.Sequence();
             mScoreSequence
                 .SetAutoKill(false)

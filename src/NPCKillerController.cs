@@ -169,10 +169,12 @@ public class NPCKillerController : MonoBehaviour {
     private void Shot() {
         // Clown and GreenDrinkSteward keep the attack hand angle into the kill animation; all
         // other roles snap back to the resting angle.
+        Vector3 attackAngle = m_MHandTransform.eulerAngles;
         StopAttack();
         switch (m_PlayerController) {
             case PlayerController.Clown:
             case PlayerController.GreenDrinkSteward: //绿性酒保
+                m_MHandTransform.eulerAngles = attackAngle;
                 break;
             default:
                 m_MHandTransform.eulerAngles = new Vector3(0f, 0f, m_DefaultMHandAngle);

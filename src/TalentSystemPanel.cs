@@ -33,9 +33,8 @@ public class TalentSystemPanel : BasePanel
 
     void Start()
     {
-        // This only checks HasAds; InitTalentSystemPanel sets the same object from the daily watch
-        // count.
-        adsObj.SetActive(AdManager.Instance.HasAds);
+        // The same check as InitTalentSystemPanel: ads on and fewer than five watches today.
+        adsObj.SetActive(AdManager.Instance.HasAds && adsTimes < 5);
     }
 
     public override void OnExit()
@@ -61,7 +60,7 @@ public class TalentSystemPanel : BasePanel
 
         // The key contains today's date, so the watch count starts again at zero each day.
         adsTimes = PlayerPrefs.GetInt(System.DateTime.Now.Date.ToString() + "WatchAdsTimes", 0);
-        adsObj.SetActive(adsTimes < 5);
+        adsObj.SetActive(AdManager.Instance.HasAds && adsTimes < 5);
         // The reward grows by 50 per watch: 0 watches give 300, 4 give 500.
         AdsAddPoint.text = (adsTimes * 50 + 300).ToString();
 

@@ -123,6 +123,8 @@ namespace DG.Tweening
                 return p => { var v = target.localPosition; v.y = a + (endValue - a) * p; target.localPosition = v; };
             });
 
+        public static void Kill(this Tween t) => DOTween.s_Tweens.Remove(t);
+
         // Kills the component's tweens without completing them.
         public static int DOKill(this Component target) => DOTween.s_Tweens.RemoveAll(t => ReferenceEquals(t.target, target));
     }

@@ -102,5 +102,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
+        // The host runs as a release build, not the editor or a development build.
+        public static bool isDebugBuild => false;
     }
 }

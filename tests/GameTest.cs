@@ -35,6 +35,8 @@ public abstract class GameTest : IDisposable
 
     protected string Run(params string[] commands) => string.Concat(commands.Select(host.Run));
     protected static PlayerData P => GameManager.playerData;
+    // Cash as a trade leaves it: the total and the records follow.
+    protected static void SetCash(decimal cash) { P.cashMoney = cash; Panel<MainGamePanel>().UpdateMoney(); }
     protected static T Panel<T>() where T : BasePanel => UIManager.ins.GetPanel<T>();
     protected static bool Shown<T>() where T : BasePanel => Panel<T>().gameObject.activeSelf;
     protected static LevelManager Lm => LevelManager.Instance;

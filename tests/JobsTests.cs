@@ -116,6 +116,10 @@ public class JobsTests : GameTest
         cash = P.cashMoney;
         Run("click UnnormalBtn");
         Assert.Equal(cash + 20_000, P.cashMoney);
+        GameManager.Instance.AchievementShow("恭喜解锁领地奖励启动资金10000");
+        cash = P.cashMoney;
+        Run("click NormalBtn");
+        Assert.Equal(cash + 10_000, P.cashMoney);
     }
 
     [Fact]
@@ -135,6 +139,10 @@ public class JobsTests : GameTest
         Assert.Contains("Times: 次数(0/5)", Run("click AddPointBtn"));
         Run("click WatchForPoints");
         Assert.Equal(460, GameManager.talentData.talentPoint);
+        for (int i = 0; i < 4; i++) Run("click AddPointBtn", "click WatchForPoints");
+        Start();
+        Run("click TalentBtn");
+        Assert.False(Panel<TalentSystemPanel>().adsObj.activeSelf);
     }
 
     [Fact]
@@ -169,7 +177,10 @@ public class JobsTests : GameTest
     {
         Start();
         P.cashMoney = 99_000_000;
-        Run("key Space", "click NextYearBtn");
+        Run("key Space");
+        Assert.Equal(99_000_000, P.cashMoney);
+        P.cashMoney = 100_000_000;
+        Run("click NextYearBtn");
         Assert.Contains("EndingTipPanel/Root/Desc: 腰缠万贯的你决定进贡宝物给国王", Run("click MarketTipOK"));
         Run("click EndingOK");
         Assert.True(Root.activeSelf);
@@ -182,6 +193,9 @@ public class JobsTests : GameTest
         Start(false);
         var main = Panel<MainGamePanel>();
         Assert.False(main.addMoneyAdsObj.activeSelf || main.addReputationAdsObj.activeSelf || main.saveDataAdsObj.activeSelf);
+        Run("click TalentBtn", "click TalentClose", "click TalentBtn");
+        Assert.False(Panel<TalentSystemPanel>().adsObj.activeSelf);
+        Run("click TalentClose");
         Run("click AddStoreBtn");
         Assert.False(Panel<BuyMarketPanel>().adsObj.activeSelf);
         Run("click StoreCloseBtn", "click NextYearBtn", "click MarketTipOK");
@@ -197,7 +211,8 @@ public class JobsTests : GameTest
     public void Job12_SaveThenGameOverDeletesIt()
     {
         Start();
-        Run("key Space", "click NextYearBtn", "click SaveBtn");
+        P.cashMoney = 1_010_000;
+        Run("click NextYearBtn", "click SaveBtn");
         Assert.Contains("\"currentAge\":19", PlayerPrefs.GetString("GameData"));
         Assert.Equal(2, PlayerPrefs.GetInt("maxGoldCode"));
         // The age-30 reward left unclicked; the game over starts afresh in the same run.

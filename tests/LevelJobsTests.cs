@@ -52,7 +52,8 @@ public class LevelJobsTests : GameTest
     public void Job21_TheStoryEndingThenANewGame()
     {
         Start(false);
-        Run("key Space", "click NextYearBtn");
+        SetCash(1_010_000);
+        Run("click NextYearBtn");
         Reign();
         Assassin(PlayerController.Clown);
         Assert.Contains("Story/Text: 结局：小丑篡位 / 18岁时，总资产达到1,000,000 / 邪恶的小丑杀害了你", Run("wait 9"));

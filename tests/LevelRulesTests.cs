@@ -35,8 +35,7 @@ public class LevelRulesTests : GameTest
         P.reputation = 1500;
         P.level = 4;
         P.Official = 3;
-        P.cashMoney = 99_000_000;
-        Run("key Space");
+        SetCash(100_000_000);
         PlayerPrefs.SetInt("beKillCount", 2);
         Assert.Contains("Body/Text: 国王倒下了", Reign());
         foreach (int id in new[] { 1001, 1002, 1003, 1004, 1009, 1010 })

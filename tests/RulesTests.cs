@@ -146,7 +146,7 @@ public class RulesTests : GameTest
     public void ADEventPanel_999GrantsTotalOverTenPlus100000_1000AddsStorage()
     {
         Start();
-        Run("key Space");
+        SetCash(1_010_000);
         var ad = Panel<ADEventPanel>();
         ad.SetInfo(Table<adEventData>.Find(4));
         ad.OnEnter();
@@ -237,8 +237,7 @@ public class RulesTests : GameTest
         P.level = 4;
         P.reputation = 500;
         P.Official = 1;
-        P.cashMoney = 9_000_000;
-        Run("key Space");
+        SetCash(10_000_000);
         var r = RecordManager.Instance;
         Assert.Equal(new[] { 3, 3, 2, 2 }, new[] { r.maxGoldCode, r.maxlevelCode, r.maxreputationCode, r.maxofficialCode });
         Assert.Equal("18岁时，总资产达到10,000,000", r.recordString[2]);
@@ -254,7 +253,7 @@ public class RulesTests : GameTest
     public void AdOffers_FreeMoneyIs100000PlusTotalOverTen_FiveAtMost_Reputation20()
     {
         Start();
-        Run("key Space");
+        SetCash(1_010_000);
         Assert.Contains("看了就给你钱 / 201,000", Run("click FreeMoneyBtn"));
         Assert.Contains("adCount: 免费加钱 / (1/5)", Run("click AdOK"));
         Assert.Equal(1_211_000, P.cashMoney);
