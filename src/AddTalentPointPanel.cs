@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System;
-using UnityEngine.UI;
 
 public class AddTalentPointPanel : BasePanel
 {
