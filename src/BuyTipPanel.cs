@@ -36,7 +36,7 @@ public class BuyTipPanel : BasePanel
         OnEnd();
     }
 
-    public void SetInfo(Sprite image, string name, decimal _price,decimal ownCrash,int _id)
+    public void SetInfo(Sprite image, string name, decimal _price,decimal ownCash,int _id)
     {
         price = _price;
         id = _id;
@@ -51,7 +51,7 @@ public class BuyTipPanel : BasePanel
         if (temp < 0)
             temp = 0;
         // A zero price would divide by zero here; for example the 1008 path needs price above 0.
-        maxCount = Mathf.Min(temp , (int)(ownCrash / price));
+        maxCount = Mathf.Min(temp , (int)(ownCash / price));
         if (maxCount < 0)
             maxCount = 0;
         currentCount = maxCount;

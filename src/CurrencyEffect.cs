@@ -55,8 +55,8 @@ public class CurrencyEffect : MonoBehaviour
             tempObj.transform.SetParent(EffectRoot,false);
             tempObj.transform.position = startPos;
             Vector2 pos = Random.insideUnitCircle * 200;
-            Vector3 vector3 = new Vector3(startPos.x + pos.x, startPos.y + pos.y, startPos.z);
-            tempObj.transform.GetComponent<RectTransform>().DOMove(vector3, 0.3f).SetUpdate(true).SetEase(Ease.OutCubic).OnComplete(() =>
+            Vector3 scatterPos = new Vector3(startPos.x + pos.x, startPos.y + pos.y, startPos.z);
+            tempObj.transform.GetComponent<RectTransform>().DOMove(scatterPos, 0.3f).SetUpdate(true).SetEase(Ease.OutCubic).OnComplete(() =>
              {
                  
                  // SetUpdate(true) on both stages lets the coins fly while time is paused. Each

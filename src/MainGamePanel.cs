@@ -162,10 +162,10 @@ public class MainGamePanel : BasePanel
         TJCfg.WaitForData((
             () =>
             {
-                OnLineArgs bo = TJCfg.GetOnlineParam<OnLineArgs>();
-                if (!string.IsNullOrEmpty(bo.OnLineMarketInfo))
+                OnLineArgs onLineArgs = TJCfg.GetOnlineParam<OnLineArgs>();
+                if (!string.IsNullOrEmpty(onLineArgs.OnLineMarketInfo))
                 {
-                   ads= bo.OnLineMarketInfo.Equals("On");
+                   ads= onLineArgs.OnLineMarketInfo.Equals("On");
                 }
             }));
 
@@ -386,11 +386,11 @@ public class MainGamePanel : BasePanel
                     }
                     //计算领地种田金额
                     lastYearPrice.TryGetValue(key, out double price);
-                    double old = price * GameManager.playerData.ownLands[key].hold * (land.taxRate + float.Parse(TalentSystemData.GetValueByID(1012)) * 0.01f);
+                    double income = price * GameManager.playerData.ownLands[key].hold * (land.taxRate + float.Parse(TalentSystemData.GetValueByID(1012)) * 0.01f);
 
-                    GameTip.ShowTip(land.name + "领地生产获得" + string.Format("{0:n0}", old)+ eventstr);
+                    GameTip.ShowTip(land.name + "领地生产获得" + string.Format("{0:n0}", income)+ eventstr);
 
-                    GameManager.playerData.cashMoney +=decimal.Parse( old.ToString("F0"));
+                    GameManager.playerData.cashMoney +=decimal.Parse( income.ToString("F0"));
 
                     UpdateMoney();
                 }
@@ -520,9 +520,9 @@ public class MainGamePanel : BasePanel
     public void UpdateCangkuCount( bool addMarketNumber=false)
     {
         int ownCount = 0;
-        foreach (var keyKey in GameManager.playerData.ownItems)
+        foreach (var ownItem in GameManager.playerData.ownItems)
         {
-            ownCount += keyKey.Value.itemNum;
+            ownCount += ownItem.Value.itemNum;
         }
 
         if (addMarketNumber)

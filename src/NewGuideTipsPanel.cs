@@ -7,10 +7,10 @@ public class NewGuideTipsPanel : BasePanel
     public bool isGuidSkill;
     public int nowIndex = 0;
     /// <summary>
-    /// setps and tips are parallel arrays: entry i names the GameObject to highlight and its hint.
+    /// steps and tips are parallel arrays: entry i names the GameObject to highlight and its hint.
     /// skillObjName and skillGuid pair the same way.
     /// </summary>
-    string[] setps = new string[6] { "Item(Clone)", "BuyItemButton", "ItemItem(Clone)", "SellItemButton", "AgeRootGo", "NextYearBtn" };
+    string[] steps = new string[6] { "Item(Clone)", "BuyItemButton", "ItemItem(Clone)", "SellItemButton", "AgeRootGo", "NextYearBtn" };
     string[] tips = new string[6] { "-点击购买商品-", "-购买-", "-点击出售商品-", "-出售-", "-赚够一个亿，进入皇宫-", "-点击进入下一年-" };
     string[] skillObjName = new string[2] { "TalentItem (7)", "talentOK" };
     string[] skillGuid = new string[2] { "-点击升级技能-", string.Empty };
@@ -63,9 +63,9 @@ public class NewGuideTipsPanel : BasePanel
                 gameObject.SetActive(false);
             }
         }
-        else if (nowIndex < setps.Length)
+        else if (nowIndex < steps.Length)
         {
-            ShowHightLight(setps[nowIndex]);
+            ShowHightLight(steps[nowIndex]);
             tipsTxt.text = tips[nowIndex];
             nowIndex++;
         }
@@ -93,7 +93,7 @@ public class NewGuideTipsPanel : BasePanel
         }
         else
         {
-            go = GameObject.Find(setps[nowIndex]);
+            go = GameObject.Find(steps[nowIndex]);
         }
 
         // Polls every 0.1 s until an object with that name exists, such as a clone spawned later.

@@ -27,18 +27,17 @@ public class TalentSystemData
     /// The table value is a colon list indexed by level; "5:10:20" at level 2 gives "20". With no
     /// saved data, the level-0 entry is used.
     /// </summary>
-    public static string GetValueByID(
-        int levelID)
+    public static string GetValueByID(int talentID)
     {
         if (GameManager.talentData != null)
         {
-            var level = GameManager.talentData.talent[levelID].Level;
-            var talentTable = Table<TalentSystemTable>.Find(levelID);
+            var level = GameManager.talentData.talent[talentID].Level;
+            var talentTable = Table<TalentSystemTable>.Find(talentID);
             return talentTable.value.Split(':')[level];
         }
         else
         {
-            var talentTable = Table<TalentSystemTable>.Find(levelID);
+            var talentTable = Table<TalentSystemTable>.Find(talentID);
             return talentTable.value.Split(':')[0];
         }
     }

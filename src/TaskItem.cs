@@ -16,12 +16,12 @@ public class TaskItem : MonoBehaviour
         ItemId = id;
 
         // Any stored value above zero marks the achievement as earned.
-        var havenew = PlayerPrefs.GetInt("Achievement" + id, 0) > 0;
+        var earned = PlayerPrefs.GetInt("Achievement" + id, 0) > 0;
 
         // Sprite names come from the table name plus a suffix: _A for earned, _D for not earned,
         // _T for the title.
         var resImgName = Table<achievementData>.Find(ItemId).achievementName.Trim();
-        if (havenew)
+        if (earned)
         {
             this.Icon.sprite = Resources.Load<Sprite>("achievement/" + resImgName + "_A");
             // bg changes only when earned; otherwise the prefab sprite stays.
