@@ -46,7 +46,7 @@ public class ADEventPanel : BasePanel
             // them in the order they were added.
             adAction += delegate
             {
-                GameManager.playerData.cashMoney += (decimal)adEventData.money;
+                GameManager.playerData.cashMoney += adEventData.money;
                 UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney(true);
                 AdManager.Event("ad_moneyAdd");
             };

@@ -110,16 +110,16 @@ public class ADPanel : BasePanel
         switch (currentRewardType)
         {
             case RewardType.UpReputation:
-                action = new System.Action(() =>
+                action = () =>
                 {
                     GameManager.playerData.reputation += 15;
                     UIManager.ins.GetPanel<MainGamePanel>().UpdateOther(1);
                     CloseBtnClick();
                     AdManager.Event("ad_reputation");
-                });
+                };
                 break;
             case RewardType.GetCoin:
-                action = new System.Action(() =>
+                action = () =>
                 {
                     // The "F0" round-trip rounds the amount to a whole number before it is added
                     // to cash.
@@ -132,19 +132,19 @@ public class ADPanel : BasePanel
                     CloseBtnClick();
                     AdManager.Event("ad_moneyAdd");
                 CurrencyEffect.PlayEffect(CurrencyEffect.CurrencyType.coin, 100, Vector3.zero);
-                });
+                };
                 break;
             case RewardType.UpMarket:
-                action = new System.Action(() =>
+                action = () =>
                 {
                     GameManager.playerData.maxMarketCount += 20;
                     UIManager.ins.GetPanel<MainGamePanel>().UpdateCangkuCount(true);
                     CloseBtnClick();
                     AdManager.Event("ad_marketAdd");
-                });
+                };
                 break;
             case RewardType.GoToKill:
-                action = new System.Action(() =>
+                action = () =>
                 {
                     // Achievement 1005 is set to -1 only when it is unset (0), so an earned value
                     // is never overwritten; this route blocks the hidden ending.
@@ -160,10 +160,10 @@ public class ADPanel : BasePanel
                     // Runs after CloseBtnClick, yet the tween on this panel's transform still runs
                     // because only the fade and scale tweens are killed.
                     AnimatroEnd();
-                });
+                };
                 break;
             case RewardType.GoToKill70:
-                action = new System.Action(() =>
+                action = () =>
                 {
                     if (PlayerPrefs.GetInt("Achievement" + 1005, 0) == 0)
                     {
@@ -175,7 +175,7 @@ public class ADPanel : BasePanel
                     CloseBtnClick();
                     AdManager.Event("ad_cheat");
                     AnimatroEnd();
-                });
+                };
                 break;
         }
         AdManager.Instance.ShowRewardAD(action);

@@ -69,7 +69,7 @@ public class BuyMarketPanel : BasePanel
             float reduce = 1 - float.Parse(TalentSystemData.GetValueByID(1002)) * 0.01f;
             // Goes through float, so very large costs lose precision before they are converted
             // back to decimal.
-            GameManager.playerData.cashMoney -= (decimal)((float)(price) * reduce * currentChooese);
+            GameManager.playerData.cashMoney -= (decimal)((float)price * reduce * currentChooese);
             UIManager.ins.GetPanel<MainGamePanel>().UpdateCangkuCount(true);
             UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney(true);
         }

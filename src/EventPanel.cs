@@ -168,7 +168,7 @@ public class EventPanel : BasePanel
         if (resultAction.Money != 0)
         {
             // {0:n0} adds group separators and no decimals, so 12345 shows as 12,345.
-            str = str + "\n"+"金钱"+" "+string.Format("{0:n0}", resultAction.Money); ;
+            str = str + "\n"+"金钱"+" "+string.Format("{0:n0}", resultAction.Money);
             GameManager.playerData.cashMoney += resultAction.Money;
             UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney();
         }

@@ -159,7 +159,7 @@ public class MainGamePanel : BasePanel
         
         // The ad flag is read from an online parameter once its data arrives; until then ads stays
         // false.
-        TJCfg.WaitForData((
+        TJCfg.WaitForData(
             () =>
             {
                 OnLineArgs onLineArgs = TJCfg.GetOnlineParam<OnLineArgs>();
@@ -167,7 +167,7 @@ public class MainGamePanel : BasePanel
                 {
                    ads= onLineArgs.OnLineMarketInfo.Equals("On");
                 }
-            }));
+            });
 
 
         
@@ -409,7 +409,7 @@ public class MainGamePanel : BasePanel
         {
             int landKey = 2001 + i;
             LandTable landTable = Table<LandTable>.Find(landKey);
-            float increasePrice = UnityEngine.Random.Range((float)landTable.flowMin, (float)landTable.flowMax);
+            float increasePrice = UnityEngine.Random.Range(landTable.flowMin, landTable.flowMax);
             foreach (var key in GameManager.playerData.ownLands.Keys)
             {
                 if (key == landKey)
@@ -421,7 +421,7 @@ public class MainGamePanel : BasePanel
             }
             float changePrice = (float)GameManager.playerData.landPrices[landKey] * (1 + increasePrice);
 
-            changePrice = Mathf.Clamp(changePrice, landTable.priceBaseLine * (float)landTable.priceMinRate, float.MaxValue);
+            changePrice = Mathf.Clamp(changePrice, landTable.priceBaseLine * landTable.priceMinRate, float.MaxValue);
             GameManager.playerData.landPrices[landKey] = changePrice;
         }
     }

@@ -17,8 +17,7 @@ public class TalentSystemData
     {
         foreach (var item in Table<TalentSystemTable>.values)
         {
-            Talent t = new Talent();
-            talent.Add(item.ID, t);
+            talent.Add(item.ID, new Talent());
         }
         talentPoint = 100;
     }
