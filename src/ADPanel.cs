@@ -159,7 +159,7 @@ public class ADPanel : BasePanel
                     AdManager.Event("ad_cheat");
                     // Runs after CloseBtnClick, yet the tween on this panel's transform still runs
                     // because only the fade and scale tweens are killed.
-                    AnimatroEnd();
+                    AnimatorEnd();
                 };
                 break;
             case RewardType.GoToKill70:
@@ -174,13 +174,13 @@ public class ADPanel : BasePanel
                     GameManager.Instance.ani.SetActive(true);
                     CloseBtnClick();
                     AdManager.Event("ad_cheat");
-                    AnimatroEnd();
+                    AnimatorEnd();
                 };
                 break;
         }
         AdManager.Instance.ShowRewardAD(action);
     }
-    private void AnimatroEnd()
+    private void AnimatorEnd()
     {
         // The move is only a 1.417 s timer: once it completes, the assassination view comes back
         // and the transition object is hidden. SetUpdate(true) keeps it running while the game is

@@ -10,7 +10,7 @@ public class BuyMarketPanel : BasePanel
     public Slider slider;
     public  Text currentText;
     public GameObject adsObj;
-    private int currentChooese;
+    private int currentChoice;
     private decimal price = 0;
     public void CloseBtnClick()
     {
@@ -44,32 +44,32 @@ public class BuyMarketPanel : BasePanel
             maxCanCreateCount = (int)(GameManager.playerData.cashMoney / price);
             slider.value = 1;
         }
-        currentChooese = maxCanCreateCount;
-        currentText.text = currentChooese.ToString();
+        currentChoice = maxCanCreateCount;
+        currentText.text = currentChoice.ToString();
         
         // Talent 1002 is a percent discount: a value of 10 gives reduce 0.9.
         float reduce = 1 - float.Parse(TalentSystemData.GetValueByID(1002)) * 0.01f;
 
-        costText.text = "需要消耗现金" + string.Format("{0:n0}", (float)(currentChooese * price) * reduce);
+        costText.text = "需要消耗现金" + string.Format("{0:n0}", (float)(currentChoice * price) * reduce);
         slider.onValueChanged.AddListener((float value) =>
         {
-            currentChooese = (int)(maxCanCreateCount * value);
-            currentText.text = currentChooese.ToString();
-            costText.text = "需要消耗现金" + string.Format("{0:n0}", (float)(currentChooese * price) * reduce);
+            currentChoice = (int)(maxCanCreateCount * value);
+            currentText.text = currentChoice.ToString();
+            costText.text = "需要消耗现金" + string.Format("{0:n0}", (float)(currentChoice * price) * reduce);
         });
     }
     public void Buy()
     {
         if (Closing)
             return;
-        if (currentChooese > 0)
+        if (currentChoice > 0)
         {
             AdManager.Event("marketAdd");
-            GameManager.playerData.maxMarketCount += currentChooese;
+            GameManager.playerData.maxMarketCount += currentChoice;
             float reduce = 1 - float.Parse(TalentSystemData.GetValueByID(1002)) * 0.01f;
             // Goes through float, so very large costs lose precision before they are converted
             // back to decimal.
-            GameManager.playerData.cashMoney -= (decimal)((float)price * reduce * currentChooese);
+            GameManager.playerData.cashMoney -= (decimal)((float)price * reduce * currentChoice);
             UIManager.ins.GetPanel<MainGamePanel>().UpdateCangkuCount(true);
             UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney(true);
         }

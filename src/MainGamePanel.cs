@@ -596,10 +596,10 @@ public class MainGamePanel : BasePanel
             GameManager.Instance.StartAssassinate();
             GameManager.Instance.AssassinateRoot.SetActive(false);
             GameManager.Instance.ani.SetActive(true);
-            AnimatroEnd();
+            AnimatorEnd();
         }
     }
-    private void AnimatroEnd()
+    private void AnimatorEnd()
     {
         transform.DOLocalMoveY(0, 1.417f).SetUpdate(true).OnComplete(() =>
         {
